@@ -61,7 +61,7 @@ public class JobTests
         Program.Run("wait 0.05");
         Assert.InRange(Play.Angle(aim, Play.Arrow.right), -0.01, 0.01);
         Assert.InRange(Play.Angle(aim, Play.Player.position), -0.01, 0.01);
-        Assert.InRange(Play.Player.position.x * Play.Player.position.x + Play.Player.position.y * Play.Player.position.y, 1, 2);
+        Assert.InRange(Vector3Distance(Play.Player.position, new Vector3()), 1, 1.5);
     }
 
     [Fact]
