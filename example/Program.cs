@@ -53,7 +53,8 @@ public static class Program
                 Engine.PressKey(Enum.Parse<KeyCode>(argument));
                 break;
             case "wait":
-                for (int i = 0; i < Math.Round(float.Parse(argument, CultureInfo.InvariantCulture) * 60); i++)
+                double frames = Math.Round(float.Parse(argument, CultureInfo.InvariantCulture) * 60);
+                for (int i = 0; i < frames; i++)
                 {
                     Engine.Frame();
                 }
