@@ -33,10 +33,10 @@ public class Level : MonoBehaviour
         switch (reason)
         {
             case FinishReason.Correct:
-                // Gain is level × (streak+1)², at least 5; e.g. level 2 on a third straight hit
-                // gives 2×3×3 = 18.
-                ChangeCurExp(CurExp + Math.Max(5, (MyLevel * (ContinucontinuousRightNum + 1) * (ContinucontinuousRightNum + 1))));
+                // Gain is level × streak², the streak counting this hit, at least 5; e.g. level 2 on a
+                // third straight hit gives 2×3×3 = 18. A level up then starts the streak again.
                 ContinucontinuousRightNum++;
+                ChangeCurExp(CurExp + Math.Max(5, (MyLevel * ContinucontinuousRightNum * ContinucontinuousRightNum)));
                 break;
             case FinishReason.Error:
             case FinishReason.OutOfBounds:
@@ -81,9 +81,8 @@ public class Level : MonoBehaviour
         {
             SetLevel(MyLevel + 1);
             ContinucontinuousRightNum = 0;
-            // Passes the level after SetLevel has already incremented it, so listeners receive one
-            // above the new level.
-            LevelUpEvent?.Invoke(MyLevel + 1);
+            // SetLevel has already raised MyLevel, so listeners receive the new level.
+            LevelUpEvent?.Invoke(MyLevel);
         }
         else
         {

@@ -48,7 +48,8 @@ public class PlayerKanaLib : MonoBehaviour
 
     private void ExtendMyKanas(int amount)
     {
-        // Throws once fewer keys remain than amount.
+        // Once the pool runs low, only what is left is added.
+        amount = Math.Min(amount, notMasterKanaKeys.Count);
         for(int i = 0; i < amount; i++)
         {
             MyKanaKeys.Add(notMasterKanaKeys[i]);

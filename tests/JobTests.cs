@@ -120,6 +120,15 @@ public class JobTests
         Assert.Equal("2", Play.Text("LevelText"));
         Assert.Equal(0f, Play.Fill);
         Assert.Contains(Play.Text("Contains"), new[] { "4/46", "5/46" });
+
+        // 43 more level ups add 43 kana at least, so the last ones find none left.
+        for (int i = 0; i < 2000 && Play.Text("LevelText") != "45"; i++)
+        {
+            GameSystem.Instance.Restart(FinishReason.Correct);
+            Engine.Frame();
+        }
+        Assert.Equal("45", Play.Text("LevelText"));
+        Assert.Equal("46/46", Play.Text("Contains"));
     }
 
     [Fact]
