@@ -15,9 +15,15 @@ public class Player : MonoBehaviour
         Init();
     }
 
+    private void OnDisable()
+    {
+        GameSystem.Instance.RestartEvent -= OnRestart;
+    }
+
     private void Init()
     {
         IsMoving = false; 
+        GameSystem.Instance.RestartEvent += OnRestart;
     }
 
     /// <summary>
@@ -27,7 +33,16 @@ public class Player : MonoBehaviour
     {
         if (!IsMoving)
         {
+            IsMoving = true;
             ShootEvent?.Invoke();
         }
+    }
+
+    /// <summary>
+    /// Every flight ends in a restart, which allows the next shot.
+    /// </summary>
+    private void OnRestart()
+    {
+        IsMoving = false;
     }
 }
