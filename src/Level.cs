@@ -13,7 +13,7 @@ public class Level : MonoBehaviour
     public int MyLevel { get; private set; }
     public int MaxExp { get; private set; }
     public int CurExp { get; private set; }
-    public int ContinucontinuousRightNum { get; private set; }
+    public int ContinuousRightNum { get; private set; }
 
     private void OnDisable()
     {
@@ -23,7 +23,7 @@ public class Level : MonoBehaviour
     public void Init()
     {
         SetLevel(1);
-        ContinucontinuousRightNum = 0;
+        ContinuousRightNum = 0;
 
         GameSystem.Instance.FinishEvent += OnFinish;
     }
@@ -35,15 +35,15 @@ public class Level : MonoBehaviour
             case FinishReason.Correct:
                 // Gain is level × streak², the streak counting this hit, at least 5; e.g. level 2 on a
                 // third straight hit gives 2×3×3 = 18. A level up then starts the streak again.
-                ContinucontinuousRightNum++;
-                ChangeCurExp(CurExp + Math.Max(5, (MyLevel * ContinucontinuousRightNum * ContinucontinuousRightNum)));
+                ContinuousRightNum++;
+                ChangeCurExp(CurExp + Math.Max(5, (MyLevel * ContinuousRightNum * ContinuousRightNum)));
                 break;
             case FinishReason.Error:
             case FinishReason.OutOfBounds:
                 // A miss or leaving the border costs twice the level and resets the streak;
                 // experience never drops below 0.
                 ChangeCurExp(CurExp - MyLevel * 2);
-                ContinucontinuousRightNum = 0;
+                ContinuousRightNum = 0;
                 break;
         }
     }
@@ -67,10 +67,10 @@ public class Level : MonoBehaviour
 
     private void ChangeCurExp(int value, bool isSettingLevel = false)
     {
-        int offst = 0;
+        int offset = 0;
         if (!isSettingLevel)
         {
-            offst = value - CurExp;
+            offset = value - CurExp;
         }
 
         // Reaching MaxExp exactly triggers the level up, so overflow beyond the threshold is
@@ -80,13 +80,13 @@ public class Level : MonoBehaviour
         if (CurExp == MaxExp)
         {
             SetLevel(MyLevel + 1);
-            ContinucontinuousRightNum = 0;
+            ContinuousRightNum = 0;
             // SetLevel has already raised MyLevel, so listeners receive the new level.
             LevelUpEvent?.Invoke(MyLevel);
         }
         else
         {
-            ChangeExpEvent?.Invoke(offst, CurExp, MaxExp);
+            ChangeExpEvent?.Invoke(offset, CurExp, MaxExp);
         }
     }
 }

@@ -92,7 +92,7 @@ public class JobTests
         Assert.Equal("0", Play.Text("RightNum"));
         Assert.StartsWith("错误 ", Play.Text("Result"));
         Assert.Equal(3f / 40, Play.Fill);
-        Assert.Equal(0, Object.FindObjectOfType<Level>().ContinucontinuousRightNum);
+        Assert.Equal(0, Object.FindObjectOfType<Level>().ContinuousRightNum);
     }
 
     [Fact]
