@@ -12,8 +12,8 @@ public class OptionSystem : MonoBehaviour
     public void Init()
     {
         // Derived from the camera's world width; the radius is that width divided by 2.2.
-        float height = Camera.main.orthographicSize * 2 * Screen.width / Screen.height;
-        radius = height / 2.2f;
+        float width = Camera.main.orthographicSize * 2 * Screen.width / Screen.height;
+        radius = width / 2.2f;
     }
 
     public List<Option> CreateOptions(int amount)
@@ -22,7 +22,7 @@ public class OptionSystem : MonoBehaviour
 
         myOptions = new List<Option>();
 
-        Vector3 eularAngle = Vector3.up;
+        Vector3 direction = Vector3.up;
 
         // Integer division, so 360 not divisible by amount leaves a small gap; amount 0 would
         // throw.
@@ -32,13 +32,13 @@ public class OptionSystem : MonoBehaviour
         // centre.
         if (amount % 2 == 0)
         {
-            eularAngle = Quaternion.AngleAxis(angleOffset / 2, Vector3.forward) * eularAngle;
+            direction = Quaternion.AngleAxis(angleOffset / 2, Vector3.forward) * direction;
         }
 
         for (int i = 0; i < amount; i++)
         {
-            myOptions.Add(CreateOption(centerTrans.position + (eularAngle * radius)));
-            eularAngle = Quaternion.AngleAxis(angleOffset, Vector3.forward) * eularAngle;
+            myOptions.Add(CreateOption(centerTrans.position + (direction * radius)));
+            direction = Quaternion.AngleAxis(angleOffset, Vector3.forward) * direction;
         }
 
         return myOptions;
