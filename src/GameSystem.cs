@@ -27,7 +27,7 @@ public class GameSystem : MonoBehaviour
     public event Action RestartEvent;
     public event Action<FinishReason> FinishEvent;
 
-    private string lastKanaPronumciation;
+    private string lastKanaPronunciation;
 
     /// <summary>
     /// Runs in Awake so every other system is initialised and the first kana is dealt before any
@@ -50,7 +50,7 @@ public class GameSystem : MonoBehaviour
             return;
         }
 
-        lastKanaPronumciation = string.Empty;
+        lastKanaPronunciation = string.Empty;
 
         playerKana = FindObjectOfType<PlayerKana>();
         kanaSystem = FindObjectOfType<KanaSystem>();
@@ -112,7 +112,7 @@ public class GameSystem : MonoBehaviour
         do
         {
             key = playerKanaLib.MyKanaKeys[UnityEngine.Random.Range(0, playerKanaLib.MyKanaKeys.Count)];
-        } while (kanaSystem.PronunciationDict[key] == lastKanaPronumciation); //这句话是为了发音不重复而加的。
+        } while (kanaSystem.PronunciationDict[key] == lastKanaPronunciation); //这句话是为了发音不重复而加的。
 
         // Half the time the hiragana key is shown and the options are its partners, otherwise the
         // reverse.
@@ -130,8 +130,8 @@ public class GameSystem : MonoBehaviour
 
         playerKana.SetKana(value);
 
-        kanaSystem.PlayPronounciation(kanaSystem.PronunciationDict[value]);
-        lastKanaPronumciation = kanaSystem.PronunciationDict[value];
+        kanaSystem.PlayPronunciation(kanaSystem.PronunciationDict[value]);
+        lastKanaPronunciation = kanaSystem.PronunciationDict[value];
 
         // Option count grows by one every three right answers, capped by the library size and 12;
         // e.g. RightNum 7 with 5 keys gives min(4, 5) = 4.

@@ -38,13 +38,13 @@ public class Guide : MonoBehaviour, IPointerDownHandler
     }
 
     /// <summary>
-    /// Unmutes audio and starts aiming; shouldPlayerPronunciation replays the current kana's sound.
+    /// Unmutes audio and starts aiming; shouldPlayPronunciation replays the current kana's sound.
     /// </summary>
-    public void StartGame(bool shouldPlayerPronunciation = true)
+    public void StartGame(bool shouldPlayPronunciation = true)
     {
         showTimeGo.SetActive(true);
         KanaSystem.Instance.SetVolume(1f);
-        if (shouldPlayerPronunciation)
+        if (shouldPlayPronunciation)
         {
             FindObjectOfType<ShowPronunciation>().OnPointerDown(null);
         }

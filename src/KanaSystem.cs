@@ -116,7 +116,7 @@ public class KanaSystem : MonoBehaviour
         return KanaDict[key] == value;
     }
 
-    public void PlayPronounciation(string str)
+    public void PlayPronunciation(string str)
     {
         // Throws if str has no loaded clip entry.
         audioSource.PlayOneShot(ClipDict[str]);

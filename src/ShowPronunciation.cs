@@ -30,6 +30,6 @@ public class ShowPronunciation : MonoBehaviour, IPointerDownHandler
     public void OnPointerDown(PointerEventData eventData)
     {
         // Replays the clip named by the label text, so the label must hold a valid pronunciation.
-        kanaSystem.PlayPronounciation(text.text);
+        kanaSystem.PlayPronunciation(text.text);
     }
 }
