@@ -5,7 +5,7 @@ using Xunit;
 using Object = UnityEngine.Object;
 
 /// <summary>
-/// One test a job of ../shared/PLAN.md, through the example's scene and commands.
+/// One test a job of the game, through the example's scene and commands.
 /// </summary>
 public class JobTests
 {
